@@ -14,9 +14,8 @@ namespace Ixtelin.AvaT1Refresh.UI
 
         internal void Init()
         {
-            // Registered without a lifetime manager, so each Resolve of this interface builds a
-            // new instance.
-            _container.RegisterType<ISensorCalibrationClientV2, SensorCalibrationV2Clientcs>();
+            _container.RegisterType<ISensorCalibrationClientV2, SensorCalibrationV2Clientcs>(new Unity.Lifetime.ContainerControlledLifetimeManager());
+            _container.RegisterType<Synapse3.CalibrationControlVM.Orca5.Orca5CalibrationViewModel>(new Unity.Lifetime.ContainerControlledLifetimeManager());
         }
 
         internal void Unload()

@@ -101,6 +101,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 // marshalled to the dispatcher and block this worker until they finish.
                 Dispatcher.Invoke(() =>
                 {
+                    SupportBothHand();
                     SetIsRightHanded();
                     LoadKeysStatus(objAvaT1RefreshVM.GetAvaT1Refresh.SelectedProfile.IsDualMode);
                 });
@@ -393,10 +394,21 @@ namespace Ixtelin.AvaT1Refresh.UI
 
         void Dec_OnEventLoadingOnboardMemCompleted(Device device)
         {
+            if (device.Product_ID != ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Product_ID)
+            {
+                return;
+            }
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                customizeTabBusyAnimation.Visibility = Visibility.Hidden;
+                LoadProfiles();
+            }));
         }
 
         public void ShowOBMErrorTooltip()
         {
+            customizeTabErrorIcon.Visibility = Visibility.Visible;
+            customizeTabErrorIconToolTip.Content = "Not stored on the mouse: " + string.Join(", ", UtilityFunctions.profileNamesForErrorMsg);
         }
         private async Task SetDefaultMappings()
         {

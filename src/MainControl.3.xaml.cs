@@ -6,11 +6,8 @@ using Contract.KeymappingsLib;
 using Ixtelin.AvaT1Refresh.UI.Helper;
 using Ixtelin.Synapse3.ButtonAssignment;
 using Ixtelin.Synapse3.Common;
-using Ixtelin.Synapse3.Configurator.Plugins;
 using Ixtelin.Synapse3.ButtonAssignment.Helper;
-using Ixtelin.Synapse3.KeyboardFunction;
 using Ixtelin.Synapse3.Model;
-using Ixtelin.Synapse3.DefaultButtonAssignment;
 using Ixtelin.Synapse3.CalibrationControlVM;
 
 namespace Ixtelin.AvaT1Refresh.UI
@@ -23,10 +20,11 @@ namespace Ixtelin.AvaT1Refresh.UI
         /// </summary>
         public void UpdateAssignmentUI(string cChoice, string assignment)
         {
-            // Both warnings are reset at the start of every call, so a warning raised for a
-            // previous choice never carries over to a new one.
+            // Both warnings and the Hypershift text are reset at the start of every call, so what
+            // a previous choice showed never carries over to a new one.
             CanSwitchProfiles.Tag = CanSwitchProfilesMessage.None;
             InvalidOBMFunctionMsg.Visibility = Visibility.Collapsed;
+            razerhypershift.Visibility = Visibility.Collapsed;
             // Choices are matched case-insensitively against the localized resource text, not a
             // fixed key. If a resource is renamed, that branch stops matching and the call falls
             // through to the final else.
@@ -756,8 +754,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 HypershiftModel objHypershift = new HypershiftModel();
                 GetSetObjIBaseModel = objHypershift;
                 oldButtonActionBaseModel = ((HypershiftModel)GetSetObjIBaseModel).Copy();
-                // The razerhypershift panel is only made visible here; nothing in this method
-                // hides it again.
+                // The razerhypershift panel is made visible here; the next call hides it again.
                 razerhypershift.Visibility = Visibility.Visible;
             }
             else

@@ -1,38 +1,19 @@
 namespace Ixtelin.AvaT1Refresh.UI
 {
     using Contract.Common;
-    using Contract.LightingEffects;
-    using Contract.Mappings;
     using Contract.MappingsLib;
-    using Contract.MappingsLib.Base;
-    using Contract.MappingsLib.DefaultMappings;
-    using Contract.MappingsLib.KeyMappings;
-    using Contract.MappingsLib.Lighting;
-    using Contract.MappingsLib.SwapMouse;
-    using Contract.Macro;
     using Contract.MacroLib;
     using Gma.System.MouseKeyHook;
     using Ixtelin.Synapse3.Advanced.Model;
     using Ixtelin.Synapse3.Advanced.ViewModel;
-    using Ixtelin.Synapse3.Business.PluginFeatures.Hardware.Mice.AvaT1Refresh.ViewModel;
     using Ixtelin.Synapse3.ButtonAssignment;
-    using Ixtelin.Synapse3.ButtonModel;
-    using Ixtelin.Synapse3.ButtonModel.ButtonGroups;
-    using Ixtelin.Synapse3.ButtonModel.Functions;
     using Ixtelin.Synapse3.Common;
     using Ixtelin.Synapse3.DynamicTabMenu;
-    using Ixtelin.Synapse3.DynamicTabMenuControl;
     using Ixtelin.Synapse3.Logging;
     using Ixtelin.Synapse3.Model;
-    using Ixtelin.Synapse3.Model.HybridStorage;
-    using Ixtelin.Synapse3.Model.Hypershift;
-    using Ixtelin.Synapse3.Model.Lighting.Map;
-    using Ixtelin.Synapse3.Model.Profile;
-    using Ixtelin.Synapse3.Model.Sensitivity;
     using Ixtelin.Synapse3.MouseUseControl;
     using Ixtelin.Synapse3.ProfileControl;
     using Ixtelin.Synapse3.ViewModel;
-    using Ixtelin.Synapse3.ViewModel.Common;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
