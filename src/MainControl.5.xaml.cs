@@ -457,6 +457,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                     objProfileControllerClient.SetActiveProfile(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle, objCurrentSelectedProfile.ProfileId);
                 }
                 CloseActionPanel();
+                btnDualModeToggle.IsChecked = model.SelectedProfile.IsDualMode;
                 LoadMappings();
                 LoadKeysStatus(model.SelectedProfile.IsDualMode);
                 objAvaT1RefreshTopViewControl.AssignmentBinding();

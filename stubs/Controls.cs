@@ -27,8 +27,8 @@ namespace Ixtelin.Synapse3.TurboMode
 namespace Ixtelin.Synapse3.ProfileControl
 {
     /// <summary>
-    /// The host's profile selector. A change by the user, and each profile action of its menu,
-    /// first asks the screen (InvokeProfileActions, true means cancel).
+    /// The host's profile selector. Opening its list, and each profile action of its menu, first
+    /// asks the screen (InvokeProfileActions, true means cancel).
     /// </summary>
     public class ProfileDetails : ComboBox
     {
@@ -38,8 +38,6 @@ namespace Ixtelin.Synapse3.ProfileControl
         public event ReloadProfilesEvent ReloadProfiles;
         public event Action<bool> ResetProfile;
         public event ProfileActionsDelegate InvokeProfileActions;
-
-        bool reverting;
 
         public ProfileDetails()
         {
@@ -69,16 +67,13 @@ namespace Ixtelin.Synapse3.ProfileControl
             ContextMenu.Items.Add(item);
         }
 
-        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        protected override void OnDropDownOpened(EventArgs e)
         {
-            if (!reverting && IsDropDownOpen && e.RemovedItems.Count > 0 && InvokeProfileActions?.Invoke() == true)
+            base.OnDropDownOpened(e);
+            if (InvokeProfileActions?.Invoke() == true)
             {
-                reverting = true;
-                SelectedItem = e.RemovedItems[0];
-                reverting = false;
-                return;
+                IsDropDownOpen = false;
             }
-            base.OnSelectionChanged(e);
         }
 
         /// <summary>Selects the profile by its name (the SelectedValuePath of the items).</summary>
@@ -259,11 +254,11 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         {
             this.enableSaveCancel = enableSaveCancel;
             this.disableSaveCancel = disableSaveCancel;
-            current = this;
         }
 
         public string GetKeyboardFunctionAssignmentValue(ButtonKeyAssignment button)
         {
+            current = this;
             string function = Application.Current.TryFindResource("Function_KEYBOARD_FUNCTION") as string;
             Guid profileId = ApplicationSetting.GetApplicationSettingInstance().ActiveProfile.ProfileId;
             storedKey = new MappingClient().GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle)
