@@ -55,9 +55,9 @@ namespace Ixtelin.Synapse3.Common
     /// <summary>The host's application settings; the first-use flags are kept in a file.</summary>
     public class ApplicationSetting
     {
-        public static ApplicationSetting _instance = new ApplicationSetting();
-
         static readonly string settingsFile = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Ixtelin", "settings.txt");
+
+        public static ApplicationSetting _instance = new ApplicationSetting();
 
         public static ApplicationSetting GetApplicationSettingInstance()
         {
