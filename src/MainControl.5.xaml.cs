@@ -270,7 +270,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 ButtonKey = lastSelectedButtonModel.ButtonKey,
                 IsHyperShift = profile.IsDualMode,
                 Function = (string)ButtonAssignmentFunctions.SelectedItem,
-                Assignment = EncodeAssignment(getSetObjIBaseModel)
+                Assignment = EncodeAssignment(getSetObjIBaseModel) ?? string.Empty
             });
             LoadMappings();
             LoadKeysStatus(profile.IsDualMode);
