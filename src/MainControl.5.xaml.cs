@@ -45,6 +45,11 @@ namespace Ixtelin.AvaT1Refresh.UI
                 if (ButtonAssignmentContent != null)
                 {
                     ButtonAssignmentContent.Content = value is LaunchProgramsModel ? new LaunchProgram { DataContext = value } : value is TextFunctionModel ? new TextFunction { DataContext = value } : (object)value;
+                    // UpdateAssignmentUI attaches no handler to these two models, so their editors' edits are followed here.
+                    if (ButtonAssignmentContent.Content is UserControl)
+                    {
+                        ((INotifyPropertyChanged)value).PropertyChanged += (sender, e) => ModelEdited();
+                    }
                 }
             }
         }
