@@ -15,8 +15,6 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
     public class AvaT1RefreshVM : INotifyPropertyChanged
     {
         MainControl owner;
-        Path memoryIcon;
-        IUnityContainer container;
         bool updateBindings;
         Orca5CalibrationViewModel orca5CalibrationVM;
         NewBatteryIndicatorViewModel batteryViewModel;
@@ -26,8 +24,6 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
         public AvaT1RefreshVM(MainControl owner, Path memoryIcon, IUnityContainer container)
         {
             this.owner = owner;
-            this.memoryIcon = memoryIcon;
-            this.container = container;
             GetAvaT1Refresh = new AvaT1RefreshModel();
             GetAvaT1Refresh.PropertyChanged += GetAvaT1Refresh_PropertyChanged;
         }
@@ -93,8 +89,6 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
         {
             GetAvaT1Refresh.PropertyChanged -= GetAvaT1Refresh_PropertyChanged;
             owner = null;
-            memoryIcon = null;
-            container = null;
             orca5CalibrationVM = null;
             batteryViewModel = null;
         }
