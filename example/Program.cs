@@ -1,6 +1,6 @@
 // The host's part, in one short example: it merges the host's strings, sets the current device,
 // opens a window with the named elements that the screen looks for, builds the screen and calls
-// InitializePlugin, as the configurator does when it loads the plug-in.
+// InitializePlugin once the application runs, as the configurator does when it loads the plug-in.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -30,7 +30,8 @@ static class Program
         DockPanel.SetDock(menu, Dock.Top);
         window.Content = new DockPanel { Children = { menu, bottomProductCover } };
 
-        screen.InitializePlugin();
+        // The configurator loads the plug-in while its application runs, on the UI thread.
+        app.Startup += (sender, e) => screen.InitializePlugin();
         app.Run(window);
     }
 }

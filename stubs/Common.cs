@@ -129,7 +129,7 @@ namespace Ixtelin.Synapse3.Common
         public static event Action<SynapseUiTheme> ThemeChange;
         public static event Action MacroDataLoaded;
 
-        static Func<object, bool> currentPluginCallBack;
+        internal static Func<object, bool> currentPluginCallBack;
 
         public static void RaiseMacroDataLoadedEvent()
         {

@@ -380,7 +380,16 @@ namespace Ixtelin.Synapse3.ViewModel
         public PluginModel CurentPlugin
         {
             get { return curentPlugin; }
-            set { curentPlugin = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CurentPlugin))); }
+            set
+            {
+                // Before it navigates, the host asks the screen's registered check; true keeps the current module.
+                if (UtilityFunctions.currentPluginCallBack?.Invoke(value) == true)
+                {
+                    return;
+                }
+                curentPlugin = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CurentPlugin)));
+            }
         }
     }
 }
