@@ -615,14 +615,19 @@ namespace Ixtelin.AvaT1Refresh.UI
                 popUpIxtelinHypershift.Visibility = Visibility.Visible;
                 animationIxtelinHypershift.Visibility = Visibility.Visible;
             }
+            // A high contrast theme switch unloads without removing these handlers, so each is
+            // removed before it is added and the reload does not subscribe twice.
+            MouseUseControl.SetMouseUseMode -= SetMouseUseModeChanged;
             MouseUseControl.SetMouseUseMode += SetMouseUseModeChanged;
+            custProfile.ReloadProfiles -= ReloadProfiles;
             custProfile.ReloadProfiles += ReloadProfiles;
+            custProfile.ResetProfile -= ResetProfile;
             custProfile.ResetProfile += ResetProfile;
+            custProfile.InvokeProfileActions -= CustProfile_InvokeProfileActions;
             custProfile.InvokeProfileActions += CustProfile_InvokeProfileActions;
+            ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.CollectionChanged -= PlugedDevices_CollectionChanged;
             ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.CollectionChanged += PlugedDevices_CollectionChanged;
 
-            // Subscriptions here pair with the removals in the unload handler; loading again
-            // without an unload in between would subscribe twice.
             _isLoading = false;
         }
         #endregion

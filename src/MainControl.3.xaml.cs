@@ -46,11 +46,11 @@ namespace Ixtelin.AvaT1Refresh.UI
             else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_MOUSE_FUNCTION").ToString().ToUpper()))
             {
                 // The assignment is matched case-insensitively against each function's Function
-                // text. With no match, SelectedFunction becomes null.
+                // text. With no match, the model's default function stays selected.
                 MouseFunctionModel objMouseFunctionModel = new MouseFunctionModel();
                 if (assignment != string.Empty)
                 {
-                    objMouseFunctionModel.SelectedFunction = objMouseFunctionModel.Functions.Find(a => a.Function.ToUpper() == assignment.ToUpper());
+                    objMouseFunctionModel.SelectedFunction = objMouseFunctionModel.Functions.Find(a => a.Function.ToUpper() == assignment.ToUpper()) ?? objMouseFunctionModel.SelectedFunction;
                 }
                 GetSetObjIBaseModel = objMouseFunctionModel;
                 oldButtonActionBaseModel = ((MouseFunctionModel)GetSetObjIBaseModel).Copy();
@@ -139,7 +139,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 // its own sensitivity model from the profile's dual-mode flag.
                 SensitivityModel objSensitivityModel = new SensitivityModel(false);
                 // In dual mode the type with TypeId 3 is removed before any selection, so a stored
-                // assignment of that type finds no match and SelectedType becomes null.
+                // assignment of that type finds no match and the first type is selected instead.
                 if (objAvaT1RefreshVM.GetAvaT1Refresh.SelectedProfile.IsDualMode)
                 {
                     if (objSensitivityModel.SensitivityTypes.Where(x => x.TypeId == 3).FirstOrDefault() != null)
@@ -153,7 +153,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 if (assignment != string.Empty)
                 {
                     string[] assignmentValue = assignment.Split('|');
-                    objSensitivityModel.SelectedType = objSensitivityModel.SensitivityTypes.Find(a => a.Type.ToUpper() == assignmentValue[0].ToUpper());
+                    objSensitivityModel.SelectedType = objSensitivityModel.SensitivityTypes.Find(a => a.Type.ToUpper() == assignmentValue[0].ToUpper()) ?? objSensitivityModel.SensitivityTypes[0];
                     // The extra fields are read only for the clutch type. The code checks only
                     // Length > 1, so indexes 2 and 3 assume all four parts are present.
                     if (assignmentValue[0].ToUpper() == Application.Current.TryFindResource("Sensitivity_Clutch").ToString().ToUpper() && assignmentValue.Length > 1)
@@ -511,8 +511,8 @@ namespace Ixtelin.AvaT1Refresh.UI
                 if (assignment != string.Empty)
                 {
                     // The assignment is matched case-insensitively against each function's
-                    // Function text. With no match, SelectedFunction becomes null.
-                    objMultimediaModel.SelectedFunction = objMultimediaModel.MultimediaFunctions.Find(a => a.Function.ToUpper() == assignment.ToUpper());
+                    // Function text. With no match, the model's default function stays selected.
+                    objMultimediaModel.SelectedFunction = objMultimediaModel.MultimediaFunctions.Find(a => a.Function.ToUpper() == assignment.ToUpper()) ?? objMultimediaModel.SelectedFunction;
                 }
                 GetSetObjIBaseModel = objMultimediaModel;
                 oldButtonActionBaseModel = ((MultimediaModel)GetSetObjIBaseModel).Copy();
@@ -571,8 +571,8 @@ namespace Ixtelin.AvaT1Refresh.UI
                 if (assignment != string.Empty)
                 {
                     // The assignment is matched case-insensitively by charm Name. With no match,
-                    // SelectedCharm becomes null.
-                    objWindows8CharmsModel.SelectedCharm = objWindows8CharmsModel.CharmsList.Find(a => a.Name.ToUpper() == assignment.ToUpper());
+                    // the model's default charm stays selected.
+                    objWindows8CharmsModel.SelectedCharm = objWindows8CharmsModel.CharmsList.Find(a => a.Name.ToUpper() == assignment.ToUpper()) ?? objWindows8CharmsModel.SelectedCharm;
                 }
                 GetSetObjIBaseModel = objWindows8CharmsModel;
                 oldButtonActionBaseModel = ((Windows8CharmsModel)GetSetObjIBaseModel).Copy();
@@ -643,8 +643,8 @@ namespace Ixtelin.AvaT1Refresh.UI
                 if (assignment != string.Empty)
                 {
                     // The assignment is matched case-insensitively against each entry's Shourtcut
-                    // text. With no match, SelectedShortcut becomes null.
-                    objWindowsShortcutsModel.SelectedShortcut = objWindowsShortcutsModel.ShortcutsList.Find(a => a.Shourtcut.ToUpper() == assignment.ToUpper());
+                    // text. With no match, the model's default shortcut stays selected.
+                    objWindowsShortcutsModel.SelectedShortcut = objWindowsShortcutsModel.ShortcutsList.Find(a => a.Shourtcut.ToUpper() == assignment.ToUpper()) ?? objWindowsShortcutsModel.SelectedShortcut;
                 }
                 GetSetObjIBaseModel = objWindowsShortcutsModel;
                 oldButtonActionBaseModel = ((WindowsShortcutsModel)GetSetObjIBaseModel).Copy();

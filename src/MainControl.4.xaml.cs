@@ -61,7 +61,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 // This must run before a playback option is selected, because it adds or removes
                 // the DoActual entry that the selection below looks up.
                 UpdateMacroPaybackSettings(currentAssignment.FirstOrDefault(), objMacroModel.PlaybackOptions);
-                if (currentAssignment.FirstOrDefault().Type != MacroType.Sequence)
+                if (currentAssignment.FirstOrDefault()?.Type != MacroType.Sequence)
                 {
                     objMacroModel.SelectedPlybackOption = currentPlayback.FirstOrDefault();
                 }
@@ -163,11 +163,11 @@ namespace Ixtelin.AvaT1Refresh.UI
 
         /// <summary>
         /// Keeps the options list in step with the macro type. Only sequence macros get the
-        /// DoActual entry labelled "Play_Sequence", and every other type has it removed.
+        /// DoActual entry labelled "Play_Sequence", and every other type, or no macro, has it removed.
         /// </summary>
         private void UpdateMacroPaybackSettings(Contract.MacroLib.Macro objMacro, ObservableCollection<PlaybackOption> options)
         {
-            if (objMacro.Type == MacroType.Sequence)
+            if (objMacro?.Type == MacroType.Sequence)
             {
                 // This guard prevents a second "Play_Sequence" entry when the method is called
                 // again for a sequence macro.

@@ -229,7 +229,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 {
                     string selectedDefaultButtonname = ((AvaT1RefreshVM)DataContext).GetAvaT1Refresh.ButtonActionName;
                     (this.GetSetObjIBaseModel as DefaultModel).UpdateTranslations(selectedDefaultButtonname);
-                    (oldButtonActionBaseModel as DefaultModel).UpdateTranslations(selectedDefaultButtonname);
+                    (oldButtonActionBaseModel as DefaultModel)?.UpdateTranslations(selectedDefaultButtonname);
                 }
             }
 
