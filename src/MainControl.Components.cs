@@ -1,6 +1,6 @@
 // The markup's own part of MainControl: the build drops the markup compiler's generated file,
-// because Main.xaml.cs already holds its connector, so the fields it fills and the loading of
-// the markup are declared here.
+// because MainControl.Connector.cs already holds its connector, so the fields it fills and the
+// loading of the markup are declared here.
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
@@ -127,7 +127,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         private bool _contentLoaded;
 
         /// <summary>
-        /// Loads the markup once; WPF then calls the connector in Main.xaml.cs for each element.
+        /// Loads the markup once; WPF then calls the connector in MainControl.Connector.cs for each element.
         /// </summary>
         [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
         public void InitializeComponent()

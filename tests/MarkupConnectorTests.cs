@@ -7,8 +7,9 @@ using Xunit;
 
 /// <summary>
 /// The markup compiler writes, for every connection id, the element type, field and handlers
-/// that its own connector would use; Main.xaml.cs holds the connector that runs. When the two
-/// disagree the screen fills the wrong fields or throws while it loads (Main.xaml.cs's comment).
+/// that its own connector would use; MainControl.Connector.cs holds the connector that runs. When
+/// the two disagree the screen fills the wrong fields or throws while it loads (the connector's
+/// comment).
 /// </summary>
 public class MarkupConnectorTests
 {
@@ -47,12 +48,12 @@ public class MarkupConnectorTests
     }
 
     [Fact]
-    public void GeneratedConnectorMatchesMainXamlCs()
+    public void GeneratedConnectorMatchesConnectorFile()
     {
         string root = Root();
         string generated = Directory.GetFiles(Path.Combine(root, "src", "obj"), "MainControl.g.cs", SearchOption.AllDirectories)
             .OrderByDescending(File.GetLastWriteTimeUtc).First();
-        Dictionary<int, string> expected = Connections(File.ReadAllText(Path.Combine(root, "src", "Main.xaml.cs")));
+        Dictionary<int, string> expected = Connections(File.ReadAllText(Path.Combine(root, "src", "MainControl.Connector.cs")));
         Dictionary<int, string> actual = Connections(File.ReadAllText(generated));
 
         Assert.Equal(Enumerable.Range(1, 115).Where(id => id != 2).Append(-2), expected.Keys);
