@@ -424,7 +424,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 oldButtonActionBaseModel = ((SwitchProfileModel)GetSetObjIBaseModel).Copy();
                 // The Tag drives the "no other profiles" message and is set only after the list is
                 // final.
-                CanSwitchProfiles.Tag = objSwitchProfileModel.AllProfiles.Count > 0 ? CanSwitchProfilesMessage.None : CanSwitchProfilesMessage.CanSwithProfiles;
+                CanSwitchProfiles.Tag = objSwitchProfileModel.AllProfiles.Count > 0 ? CanSwitchProfilesMessage.None : CanSwitchProfilesMessage.CanSwitchProfiles;
 
                 // The handler and warning are applied only when a target profile exists.
                 if (objSwitchProfileModel.SelectedProfile != null)

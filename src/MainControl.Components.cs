@@ -55,7 +55,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         internal EllipseGeometry elips2;
         internal Path pathStatic;
         internal EllipseGeometry elips3;
-        internal Border popUpHybirdStorage;
+        internal Border popUpHybridStorage;
         internal CheckBox customizeTabBusyAnimation;
         internal Canvas customizeTabErrorIcon;
         internal ToolTip customizeTabErrorIconToolTip;
@@ -80,7 +80,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         internal Button on_board_mem_HelpBtn;
         internal ToolTip on_board_mem_HelpBtnTooltip;
         internal ListBox onBoardProfilesList;
-        internal TextBlock allProfileTxtBloc1k;
+        internal TextBlock allProfileTxtBlock;
         internal Grid animationOnBoard;
         internal Path pathInner2;
         internal EllipseGeometry elips4;
@@ -114,7 +114,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         internal RzTabItem tabPower;
         internal Label POWER;
         internal global::Ixtelin.Synapse3.ProfileControl.ProfileDetails profileDropdownPower;
-        internal CheckBox ppwerTabBusyAnimation;
+        internal CheckBox powerTabBusyAnimation;
         internal global::Ixtelin.Synapse3.BatteryIndicator.NewBatteryIndicator BatteryPower;
         internal global::Ixtelin.Synapse3.BlinkScrollLightControl.BlinkScrollWheelLightControl BlinkScrollWheelLightControl;
         internal global::Ixtelin.Synapse3.LowPowerModeEffects.LowPowerModeEffects LowPowerModeEffects;

@@ -244,7 +244,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                     }
                 case 37:
                     {
-                        ((StackPanel)target).MouseLeftButtonDown += new MouseButtonEventHandler(this.Canvas_MouseLeftButtonDown);
+                        ((StackPanel)target).MouseLeftButtonDown += new MouseButtonEventHandler(this.memoryIcon_MouseLeftButtonDown);
                         return;
                     }
                 case 38:
@@ -296,8 +296,8 @@ namespace Ixtelin.AvaT1Refresh.UI
                     }
                 case 46:
                     {
-                        this.popUpHybirdStorage = (Border)target;
-                        this.popUpHybirdStorage.MouseLeftButtonDown += new MouseButtonEventHandler(this.popUpHybirdStorage_MouseLeftButtonDown);
+                        this.popUpHybridStorage = (Border)target;
+                        this.popUpHybridStorage.MouseLeftButtonDown += new MouseButtonEventHandler(this.popUpHybridStorage_MouseLeftButtonDown);
                         return;
                     }
                 case 47:
@@ -391,8 +391,8 @@ namespace Ixtelin.AvaT1Refresh.UI
                         // first during the mouse release, and Click follows only if the button
                         // treats the release as a click. A keyboard activation raises Click
                         // without PreviewMouseUp.
-                        this.helpbtn.MouseEnter += new MouseEventHandler(this.Button_MouseEnter);
-                        this.helpbtn.MouseLeave += new MouseEventHandler(this.Button_MouseLeave);
+                        this.helpbtn.MouseEnter += new MouseEventHandler(this.helpbtn_MouseEnter);
+                        this.helpbtn.MouseLeave += new MouseEventHandler(this.helpbtn_MouseLeave);
                         this.helpbtn.PreviewMouseUp += new MouseButtonEventHandler(this.helpbtn_PreviewMouseUp);
                         this.helpbtn.Click += new RoutedEventHandler(this.helpbtn_Click);
                         return;
@@ -431,8 +431,8 @@ namespace Ixtelin.AvaT1Refresh.UI
                     {
                         this.on_board_mem_HelpBtn = (Button)target;
                         this.on_board_mem_HelpBtn.PreviewMouseUp += new MouseButtonEventHandler(this.on_board_mem_HelpBtn_PreviewMouseUp);
-                        this.on_board_mem_HelpBtn.MouseEnter += new MouseEventHandler(this.Button_MouseEnter_1);
-                        this.on_board_mem_HelpBtn.MouseLeave += new MouseEventHandler(this.Button_MouseLeave_1);
+                        this.on_board_mem_HelpBtn.MouseEnter += new MouseEventHandler(this.on_board_mem_HelpBtn_MouseEnter);
+                        this.on_board_mem_HelpBtn.MouseLeave += new MouseEventHandler(this.on_board_mem_HelpBtn_MouseLeave);
                         return;
                     }
                 case 69:
@@ -442,7 +442,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                     }
                 case 70:
                     {
-                        ((Button)target).PreviewMouseLeftButtonDown += new MouseButtonEventHandler(this.Button_MouseLeftButtonDown);
+                        ((Button)target).PreviewMouseLeftButtonDown += new MouseButtonEventHandler(this.btnCloseOBMPanel_PreviewMouseLeftButtonDown);
                         return;
                     }
                 case 71:
@@ -452,7 +452,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                     }
                 case 72:
                     {
-                        this.allProfileTxtBloc1k = (TextBlock)target;
+                        this.allProfileTxtBlock = (TextBlock)target;
                         return;
                     }
                 case 73:
@@ -637,7 +637,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                     }
                 case 107:
                     {
-                        this.ppwerTabBusyAnimation = (CheckBox)target;
+                        this.powerTabBusyAnimation = (CheckBox)target;
                         return;
                     }
                 case 108:

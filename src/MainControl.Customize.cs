@@ -235,7 +235,7 @@ namespace Ixtelin.AvaT1Refresh.UI
             MacrosConfigrationModel macroModel = (MacrosConfigrationModel)sender;
             if (e.PropertyName == nameof(macroModel.SelectedMacro) && macroModel.SelectedMacro != null)
             {
-                UpdateMacroPaybackSettings(macroModel.SelectedMacro, macroModel.PlaybackOptions);
+                UpdateMacroPlaybackSettings(macroModel.SelectedMacro, macroModel.PlaybackOptions);
             }
             ModelEdited();
         }

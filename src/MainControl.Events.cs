@@ -459,9 +459,9 @@ namespace Ixtelin.AvaT1Refresh.UI
                     ApplicationSetting.GetApplicationSettingInstance().IsHypershiftFirstLoad = false;
                     UtilityFunctions.UpdateSetting();
                 }
-                if (popUpHybirdStorage.Visibility == Visibility.Visible)
+                if (popUpHybridStorage.Visibility == Visibility.Visible)
                 {
-                    popUpHybirdStorage.Visibility = Visibility.Hidden;
+                    popUpHybridStorage.Visibility = Visibility.Hidden;
                     animationHybridStorage.Visibility = Visibility.Hidden;
                     ApplicationSetting.GetApplicationSettingInstance().IsHybridStorageFirstLoad = false;
                     UtilityFunctions.UpdateSetting();

@@ -60,7 +60,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 }
                 // This must run before a playback option is selected, because it adds or removes
                 // the DoActual entry that the selection below looks up.
-                UpdateMacroPaybackSettings(currentAssignment.FirstOrDefault(), objMacroModel.PlaybackOptions);
+                UpdateMacroPlaybackSettings(currentAssignment.FirstOrDefault(), objMacroModel.PlaybackOptions);
                 if (currentAssignment.FirstOrDefault()?.Type != MacroType.Sequence)
                 {
                     objMacroModel.SelectedPlybackOption = currentPlayback.FirstOrDefault();
@@ -79,7 +79,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                     // This runs only when at least one macro exists, so SelectedMacro is non-null
                     // inside this block.
                     objMacroModel.SelectedMacro = objMacroModel.AvailableMacros.FirstOrDefault();
-                    UpdateMacroPaybackSettings(objMacroModel.SelectedMacro, objMacroModel.PlaybackOptions);
+                    UpdateMacroPlaybackSettings(objMacroModel.SelectedMacro, objMacroModel.PlaybackOptions);
                     if (objMacroModel.SelectedMacro.Type == MacroType.Sequence)
                     {
                         objMacroModel.SelectedPlybackOption = objMacroModel.PlaybackOptions.Where(p => p.Id == (int)MacroPlaybackOption.DoActual).FirstOrDefault();
@@ -165,7 +165,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         /// Keeps the options list in step with the macro type. Only sequence macros get the
         /// DoActual entry labelled "Play_Sequence", and every other type, or no macro, has it removed.
         /// </summary>
-        private void UpdateMacroPaybackSettings(Contract.MacroLib.Macro objMacro, ObservableCollection<PlaybackOption> options)
+        private void UpdateMacroPlaybackSettings(Contract.MacroLib.Macro objMacro, ObservableCollection<PlaybackOption> options)
         {
             if (objMacro?.Type == MacroType.Sequence)
             {
@@ -197,13 +197,13 @@ namespace Ixtelin.AvaT1Refresh.UI
 
         #region Hybrid Storage functions
         /// <summary>
-        /// Hide the pop up hybrid storage box when its visisble
+        /// Hide the pop up hybrid storage box when it is visible
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void popUpHybirdStorage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void popUpHybridStorage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            popUpHybirdStorage.Visibility = Visibility.Hidden;
+            popUpHybridStorage.Visibility = Visibility.Hidden;
             animationHybridStorage.Visibility = Visibility.Hidden;
             // Clearing the flag and then saving the settings keeps this first-run pop-up from
             // appearing on later loads.
@@ -214,7 +214,7 @@ namespace Ixtelin.AvaT1Refresh.UI
 
         #region HyperShift functions
         /// <summary>
-        /// Hide pop up hypershift when the box is visisble
+        /// Hide pop up hypershift when the box is visible
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -248,7 +248,7 @@ namespace Ixtelin.AvaT1Refresh.UI
             }
         }
 
-        private void Button_MouseEnter_1(object sender, MouseEventArgs e)
+        private void on_board_mem_HelpBtn_MouseEnter(object sender, MouseEventArgs e)
         {
             on_board_mem_HelpBtnTooltip.IsOpen = true;
             // The target and placement are set on every open, so the tooltip always appears to the
@@ -258,7 +258,7 @@ namespace Ixtelin.AvaT1Refresh.UI
 
         }
 
-        private void Button_MouseLeave_1(object sender, MouseEventArgs e)
+        private void on_board_mem_HelpBtn_MouseLeave(object sender, MouseEventArgs e)
         {
             on_board_mem_HelpBtnTooltip.IsOpen = false;
         }
@@ -328,7 +328,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         }
 
         /// <summary>
-        /// Lanuch windows unicode map
+        /// Launch the Windows unicode map
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>

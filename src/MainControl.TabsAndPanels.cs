@@ -28,7 +28,7 @@ namespace Ixtelin.AvaT1Refresh.UI
             btnDualModeToggle.IsChecked = false;
             if (ApplicationSetting.GetApplicationSettingInstance().IsHybridStorageFirstLoad)
             {
-                popUpHybirdStorage.Visibility = Visibility.Visible;
+                popUpHybridStorage.Visibility = Visibility.Visible;
                 animationHybridStorage.Visibility = Visibility.Visible;
             }
         }
@@ -77,7 +77,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         }
 
         /// <summary>The memory icon opens the on-board memory panel, with its hint on first use.</summary>
-        private void Canvas_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void memoryIcon_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             onBoardMemPanel.Width = 227;
             onBoardMemPanel.Visibility = Visibility.Visible;
@@ -88,7 +88,7 @@ namespace Ixtelin.AvaT1Refresh.UI
             }
         }
 
-        private void Button_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void btnCloseOBMPanel_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             CloseOBMPanel();
         }
@@ -114,7 +114,7 @@ namespace Ixtelin.AvaT1Refresh.UI
             helpbtn_toolTip.Placement = System.Windows.Controls.Primitives.PlacementMode.Right;
         }
 
-        private void Button_MouseEnter(object sender, MouseEventArgs e)
+        private void helpbtn_MouseEnter(object sender, MouseEventArgs e)
         {
             OpenHelpToolTip();
         }
@@ -129,7 +129,7 @@ namespace Ixtelin.AvaT1Refresh.UI
             OpenHelpToolTip();
         }
 
-        private void Button_MouseLeave(object sender, MouseEventArgs e)
+        private void helpbtn_MouseLeave(object sender, MouseEventArgs e)
         {
             helpbtn_toolTip.IsOpen = false;
         }

@@ -191,13 +191,13 @@ namespace Ixtelin.AvaT1Refresh.UI
                 ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.CollectionChanged -= PlugedDevices_CollectionChanged;
                 objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
 
-                Contract.SwapMouseButtonsLib.SwapMouseButtons handdness = _swapMouseButtonsClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
+                Contract.SwapMouseButtonsLib.SwapMouseButtons handedness = _swapMouseButtonsClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
 
                 // Handedness is only applied when the service returns a record; otherwise
                 // IsRightHanded keeps its current value.
-                if (handdness != null)
+                if (handedness != null)
                 {
-                    objAvaT1RefreshVM.GetAvaT1Refresh.IsRightHanded = handdness.RightHandedMouse;
+                    objAvaT1RefreshVM.GetAvaT1Refresh.IsRightHanded = handedness.RightHandedMouse;
                 }
             }
             catch (Exception ex)
@@ -405,7 +405,7 @@ namespace Ixtelin.AvaT1Refresh.UI
         private void WorkerPower_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             RzLogger.UIPerformanceTimeLog("power worker thread completed");
-            this.ppwerTabBusyAnimation.Visibility = System.Windows.Visibility.Collapsed;
+            this.powerTabBusyAnimation.Visibility = System.Windows.Visibility.Collapsed;
         }
 
         private void WorkerPower_DoWork(object sender, DoWorkEventArgs e)

@@ -7,7 +7,7 @@ namespace Ixtelin.AvaT1Refresh.UI.Helper
     public enum CanSwitchProfilesMessage
     {
         None,
-        CanSwithProfiles,
+        CanSwitchProfiles,
         CanSwitchLightpacs
     }
 }
