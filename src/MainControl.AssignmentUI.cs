@@ -201,9 +201,6 @@ namespace Ixtelin.AvaT1Refresh.UI
                 {
                     tempMapping.SensitivityGroup.SensitivityAssignment = Contract.MappingsLib.SensitivityAssignment.REPORTINGRATE;
                 }
-                // The focused button is located across all button groups of the selected profile.
-                ButtonModel keybutton = objAvaT1RefreshVM.SelectedProfile.GetSetButtonGroup.SelectMany(x => x.ButtonList).Where(key => key.IsFocused).FirstOrDefault();
-
                 if (!IsValid(tempMapping))
                 {
                     InvalidOBMFunctionMsg.Visibility = Visibility.Visible;
@@ -248,7 +245,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                     objInterdeviceModel.IsSelectedDeviceMapped = true;
                     // The option is compared by its localized text. Each option branch below
                     // expects its own number of fields.
-                    objInterdeviceModel.SelectedOption = new InterdeviceOptions { Option = assignmentValue[2].ToString() }; ;
+                    objInterdeviceModel.SelectedOption = new InterdeviceOptions { Option = assignmentValue[2] };
                     if (objInterdeviceModel.SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SENSITIVITY").ToString())
                     {
                         // Sensitivity options carry Type in part 3. Clutch adds the flag, X and Y
@@ -448,8 +445,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                 // name matches, the selection becomes null.
                 if (assignment != string.Empty)
                 {
-                    IEnumerable<Contract.LightingEffectsLib.LightingEffects> query = objLightPacks.Where(P => P.Name == assignment);
-                    objSwitchLightingModel.SelectedLightpac = query.FirstOrDefault();
+                    objSwitchLightingModel.SelectedLightpac = objLightPacks.FirstOrDefault(P => P.Name == assignment);
                 }
                 
                 GetSetObjIBaseModel = objSwitchLightingModel;

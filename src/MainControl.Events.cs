@@ -41,7 +41,6 @@ namespace Ixtelin.AvaT1Refresh.UI
                 if (e.Cancelled) { return;}
                 objAvaT1RefreshTopViewControl.AssignmentBinding();
                 RzLogger.UIPerformanceTimeLog("Customize worker thread completed");
-                if (e.Cancelled) { return; }
                 // RunWorkerAsync throws if a worker is already busy; the catch below logs that and
                 // skips the workers not yet started.
                 workerPerformance.RunWorkerAsync();
@@ -76,7 +75,6 @@ namespace Ixtelin.AvaT1Refresh.UI
                 }
                 // Nothing below runs without a selected profile; the property chain is
                 // dereferenced on every later step, including inside the dispatcher call.
-                if (objAvaT1RefreshVM.GetAvaT1Refresh.SelectedProfile == null) { return; }
                 if (objAvaT1RefreshVM.GetAvaT1Refresh.SelectedProfile == null) { return; }
                 ApplicationSetting._instance.ActiveProfile = objAvaT1RefreshVM.GetAvaT1Refresh.SelectedProfile.DeviceProfile;
                 objLightPacks = effectsClient.LoadLightPacsSync();

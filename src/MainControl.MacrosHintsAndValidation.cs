@@ -152,8 +152,7 @@ namespace Ixtelin.AvaT1Refresh.UI
 
                     // This mapping only carries the group and the playback option. IsValid decides
                     // from the group and the assignment of that group.
-                    var isMappingValid = IsValid(objCheckIsMappingValid);
-                    if (!isMappingValid && InvalidOBMFunctionMsg != null)
+                    if (!IsValid(objCheckIsMappingValid) && InvalidOBMFunctionMsg != null)
                     {
                         InvalidOBMFunctionMsg.Visibility = Visibility.Visible;
                     }
@@ -470,14 +469,13 @@ namespace Ixtelin.AvaT1Refresh.UI
         private bool IsSupportBothHand()
         {
             var specialKeys = new List<string>() { Constants.MOUSE_BUTTON_4_CODE, Constants.MOUSE_BUTTON_5_CODE, Constants.LEFT_HAND_MOUSE_BUTTON_4_CODE, Constants.LEFT_HAND_MOUSE_BUTTON_5_CODE };
-            IEnumerable<ButtonModel> allSpecialKeys = null;
             // If there is no selected profile or no button groups, this is null and the method
             // returns false.
-            allSpecialKeys = this.objAvaT1RefreshVM.SelectedProfile?.GetSetButtonGroup?.SelectMany(x => x.ButtonList).Where(key => specialKeys.Contains(key.ButtonKey));
-            // All four right-hand and left-hand side-button codes must be present. The count of 4
+            IEnumerable<ButtonModel> allSpecialKeys = this.objAvaT1RefreshVM.SelectedProfile?.GetSetButtonGroup?.SelectMany(x => x.ButtonList).Where(key => specialKeys.Contains(key.ButtonKey));
+            // All four right-hand and left-hand side-button codes must be present. The count
             // assumes each code appears once. A duplicate of one code could make up for a missing
             // one, and any extra matches make the count exceed 4 and fail.
-            return allSpecialKeys != null && allSpecialKeys.ToList().Count == 4;
+            return allSpecialKeys != null && allSpecialKeys.ToList().Count == specialKeys.Count;
         }
 
         /// <summary>
@@ -508,7 +506,7 @@ namespace Ixtelin.AvaT1Refresh.UI
                             return true;
                         case MouseAssignment.DPI:
                             // A DPI mapping is accepted only when turbo is off.
-                            return mapping.MouseGroup.TurboMode.IsTurbo ? false : true;
+                            return !mapping.MouseGroup.TurboMode.IsTurbo;
                     }
                     break;
 
